@@ -2,7 +2,6 @@ using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Monetization;
 using UnityEngine.Advertisements;
 
 

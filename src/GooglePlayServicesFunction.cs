@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Monetization;
 using UnityEngine.Advertisements;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.OurUtils;
 
 /// <summary>
 /// Main menu setup: starts ads, signs in to Google Play Games, and handles the credits, popup and

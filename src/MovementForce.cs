@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.OurUtils;
 
 /// <summary>
 /// Steers the skier, scores trees passed scaled by speed, and turns a ski detachment into a crash.
