@@ -18,8 +18,8 @@ public static class Scenes
     static GameObject Make(string name, Vector3 position = new Vector3(), GameObject parent = null, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
-        go.transform.position = position;
         if (parent != null) go.transform.parent = parent.transform;
+        go.transform.position = parent == null ? position : parent.transform.position + position;
         return go;
     }
 
@@ -155,12 +155,14 @@ public static class Scenes
         var music = gameManager.AddComponent<BGMPlayer>();
         var pooler = gameManager.AddComponent<ObjectPooler>();
         gameManager.AddComponent<ExitScript>();
-        var cam = Make("Main Camera", new Vector3(0, 9, -6));
+        var gameOver = gameManager.AddComponent<GameOverMenu>();
+        var mainMenu = gameManager.AddComponent<MainMenu>();
+        var cam = Make("Main Camera", new Vector3(0, 9, 84));
         game.cam = cam.AddComponent<Camera>();
         cam.AddComponent<CameraController>();
 
         game.gameManager = gameManager;
-        game.spawnPlace = new Vector3(0, 1, 10);
+        game.spawnPlace = new Vector3(0, 1, 100);
         game.objectToPlace1 = Skier("SkiGuy");
         game.objectToPlace2 = Skier("SkiGuyPro");
         game.objectToPlace3 = Skier("Robo");
@@ -170,6 +172,8 @@ public static class Scenes
         game.scoreText = Label("Score");
         game.scoreMultiplierText = Label("Multiplier");
         game.reviveButton = Press("Revive", false, game.RevivePlayer);
+        gameOver.gameOverPanel = Label("GameOver", "Game over", false).gameObject;
+        Press("PlayAgain", true, game.SaveCash, game.SyncPoints, mainMenu.Play).transform.parent = gameOver.gameOverPanel.transform;
 
         music.audioList = new List<AudioClip> { new AudioClip("Music1"), new AudioClip("Music2"), new AudioClip("Music3") };
         music.collisionAudioList = new List<AudioClip> { new AudioClip("Crash1"), new AudioClip("Crash2") };
@@ -179,8 +183,8 @@ public static class Scenes
 
         var tree = Tree();
         pooler.pools = new List<ObjectPooler.Pool>();
-        var first = Ground(Make("Ground"));
-        foreach (var at in new[] { new Vector3(-10, 0, 40), new Vector3(12, 0, 60), new Vector3(0, 0, 90) })
+        var first = Ground(Make("Ground", new Vector3(0, 0, 90)));
+        foreach (var at in new[] { new Vector3(-10, 0, 130), new Vector3(12, 0, 150), new Vector3(0, 0, 180) })
             Object.Instantiate(tree, at, Quaternion.identity);
     }
 }

@@ -73,9 +73,9 @@ public static class Session
             default:
                 return "Unknown action: " + line.Trim();
         }
-        int scene = Host.Scene;
+        int loads = Host.Loads;
         Host.Step();
-        if (Host.Scene != scene) Host.Step();
+        if (Host.Loads != loads) Host.Step();
         return null;
     }
 

@@ -66,8 +66,7 @@ public class GameManagerScript : MonoBehaviour
         }
         SpawnPlayer(spawnPlace, false);
         reviveButton.gameObject.SetActive(false);
-        // The revive flag is kept in PlayerPrefs, so it survives this component and only a write
-        // of 0 elsewhere makes a revive available again.
+        // The revive flag is kept in PlayerPrefs; MainMenu.Play writes 0 before each run.
         if (PlayerPrefs.HasKey("alreadyRevived"))
         {
             alreadyRevived = PlayerPrefs.GetInt("alreadyRevived");
@@ -118,9 +117,8 @@ public class GameManagerScript : MonoBehaviour
         if(alreadyRevived == 0){
             
             revivePlace = playerDeadPosition;
-            // This log runs before reviveScore is updated, so it prints the previous value.
-            print("PlayerDead at : " + revivePlace + "with score : " + reviveScore);
             reviveScore = score;
+            print("PlayerDead at : " + revivePlace + "with score : " + reviveScore);
             reviveButton.gameObject.SetActive(true);
             // The revive offer stays open for 7 seconds.
             Invoke("DisableReviveButton",7);
@@ -189,6 +187,7 @@ public class GameManagerScript : MonoBehaviour
         int j = 0 ;
         Vector3 tempPosition = revivePlace;
         for(;j<5;j++){
+            tempPosition.x = revivePlace.x;
             tempPosition.z = tempPosition.z - 5 ;
             // The check sphere is raised above the ground so that the ground itself does not count
             // as an obstacle.
@@ -210,10 +209,7 @@ public class GameManagerScript : MonoBehaviour
                 print(tempPosition + "<50");
                 tempPosition.x = (float)(tempPosition.x +5);
             }
-            // Resetting to revivePlace undoes this row's z step and x sweep, so the next row is
-            // always only 5 units behind the crash point, and it is the same row as this one.
-            tempPosition = revivePlace;
-            tempPosition.z = tempPosition.z - 5 ;
+            tempPosition.x = revivePlace.x;
             tempPosition.y = 6;
             while(tempPosition.x > -50)
             {

@@ -8,6 +8,8 @@ using UnityEngine.SceneManagement;
 public class MainMenu : MonoBehaviour
 {
    public void Play(){
+   	// Every run starts here, so each one offers a revive again.
+   	PlayerPrefs.SetInt("alreadyRevived", 0);
    	SceneManager.LoadScene(1);
    }
     

@@ -100,11 +100,11 @@ public class MovementForce : MonoBehaviour
         // Each volume step fires only once per life, because the flags are never reset.
         if(rb.velocity.z > 50 && speedAbove50 == false){
             speedAbove50 = true;
-            gameManager.SendMessage("SpeedVolume",0.8);
+            gameManager.SendMessage("SpeedVolume",0.8f);
         }
         if(rb.velocity.z > 65 && speedAbove65 == false){
             speedAbove65 = true;
-            gameManager.SendMessage("SpeedVolume",1);
+            gameManager.SendMessage("SpeedVolume",1f);
         }
         // The skis' fixed joints are removed by SkiiOnCollision, and their absence is what marks
         // the crash.
@@ -202,7 +202,7 @@ public class MovementForce : MonoBehaviour
         spawnedRagdoll = Instantiate(ragDoll,gameObject.transform.position,gameObject.transform.rotation);
         Destroy(gameObject);
         gameManager.SendMessage("PlayerDead");
-        gameManager.SendMessage("SpeedVolume",0.3);
+        gameManager.SendMessage("SpeedVolume",0.3f);
         scoreMultiplierText.text = string.Empty;
         if( Social.localUser.authenticated ){
             Social.ReportScore(currentScore,"YOUR_LEADERBOARD_ID", (bool success) => {

@@ -25,6 +25,8 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit: the host's loop ends.</summary>
         public static bool Quit { get; internal set; }
         public static int Scene { get; private set; } = -1;
+        /// <summary>How many scenes have been loaded since the app started.</summary>
+        public static int Loads { get; private set; }
 
         public static void Register(int index, Action build) => scenes[index] = build;
 
@@ -35,6 +37,7 @@ namespace UnityEngine
             Time.steps = 0;
             Quit = false;
             Scene = sceneToLoad = -1;
+            Loads = 0;
             pressed.Clear();
             CrossPlatformInputManager.axes.Clear();
             PlayGamesPlatform.activated = false;
@@ -57,6 +60,7 @@ namespace UnityEngine
         {
             Clear();
             Scene = index;
+            Loads++;
             scenes[index]();
             foreach (var mb in behaviours.ToArray()) Wake(mb);
         }
@@ -96,21 +100,22 @@ namespace UnityEngine
                 }
         }
 
-        /// <summary>One fixed step: Awake and Start where due, FixedUpdate, physics, Update, due
+        /// <summary>One fixed step: Awake and Start where due, for what they create too, FixedUpdate, physics, Update, due
         /// Invoke calls, then the deferred destroys and a scene load.</summary>
         public static void Step()
         {
             Time.steps++;
             down = new HashSet<KeyCode>(pressed);
             pressed.Clear();
-            var now = behaviours.ToArray();
-            foreach (var mb in now) Wake(mb);
-            foreach (var mb in now)
+            for (int i = 0; i < behaviours.Count; i++)   // also what the Start calls create
             {
+                var mb = behaviours[i];
+                Wake(mb);
                 if (!Live(mb) || mb.started) continue;
                 mb.started = true;
                 Callback(mb, "Start");
             }
+            var now = behaviours.ToArray();
             foreach (var mb in now) Callback(mb, "FixedUpdate");
             foreach (var rb in Find<Rigidbody>())
             {
