@@ -143,6 +143,7 @@ public static class Scenes
     static GameObject Ground(GameObject ground)
     {
         ground.AddComponent<Rigidbody>().useGravity = false;
+        ground.AddComponent<GroundSpawner>();
         Collider(Make("Floor", new Vector3(0, 0, 50), ground, "Ground"), 0.5f);
         Collider(Make("SpawnNextGround", new Vector3(0, 0, 80), ground, "SpawnNextGround"), 1, true);
         return ground;
@@ -182,8 +183,11 @@ public static class Scenes
         music.collisionAudioSource = Sound(gameManager);
 
         var tree = Tree();
-        pooler.pools = new List<ObjectPooler.Pool>();
-        var first = Ground(Make("Ground", new Vector3(0, 0, 90)));
+        pooler.pools = new List<ObjectPooler.Pool> {
+            new ObjectPooler.Pool { tag = "Ground", prefab = Ground(Host.Prefab("Ground")), size = 3 },
+            new ObjectPooler.Pool { tag = "Tree", prefab = tree, size = 15 },
+        };
+        Ground(Make("Ground", new Vector3(0, 0, 90)));
         foreach (var at in new[] { new Vector3(-10, 0, 130), new Vector3(12, 0, 150), new Vector3(0, 0, 180) })
             Object.Instantiate(tree, at, Quaternion.identity);
     }
