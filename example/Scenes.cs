@@ -57,6 +57,7 @@ public static class Scenes
         var services = gameManager.AddComponent<GooglePlayServicesFunction>();
         var mainMenu = gameManager.AddComponent<MainMenu>();
         gameManager.AddComponent<ExitScript>();
+        gameManager.AddComponent<Purchaser>().characterLoader = loader;
         var cash = gameManager.AddComponent<Cash>();
         var model = Make("Model");
         model.AddComponent<Rigidbody>().useGravity = false;

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using GooglePlayGames;
 using UnityEngine.Advertisements;
+using UnityEngine.Purchasing;
 using UnityStandardAssets.CrossPlatformInput;
 
 namespace UnityEngine
@@ -43,6 +44,7 @@ namespace UnityEngine
             PlayGamesPlatform.activated = false;
             Social.localUser.authenticated = false;
             Advertisement.initialized = false;
+            UnityPurchasing.paysNext = false;
         }
 
         static void Clear()

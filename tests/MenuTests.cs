@@ -97,6 +97,20 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void PayUnlocksOnlyWhenTheStorePaid()
+    {
+        var screen = Do("tap Next", "tap Pay");
+        Assert.Contains("Purchase of skiguypro failed: PaymentDeclined", log.ToString());
+        Assert.Contains("[BuyWithCash: 100] [Pay: pay $1]", screen);
+        Assert.DoesNotContain("[Play", screen);
+
+        UnityEngine.Purchasing.UnityPurchasing.PayNextPurchaseForTest();
+        Assert.Contains("[Play", Do("tap Next", "tap Pay"));
+        Session.Start();
+        Assert.Contains("[Play", Do("tap Previous"));
+    }
+
+    [Fact]
     public void PlayStartsTheRunWithTheChosenCharacter()
     {
         PlayerPrefs.SetInt("Cash", 100);
