@@ -26,10 +26,10 @@ namespace UnityEngine
             if (obj) Host.destroys.Add(obj);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
+        public static GameObject Instantiate(GameObject original)
         {
             var map = new Dictionary<Object, Object>();
-            var copy = Clone((original as Component)?.gameObject ?? original as GameObject, map);
+            var copy = Clone(original, map);
             foreach (var made in map.Values)
             {
                 for (var type = made.GetType(); type != typeof(Object); type = type.BaseType)
@@ -44,15 +44,14 @@ namespace UnityEngine
             copy.transform.parent = null;
             foreach (var made in map.Values)
                 if (made is MonoBehaviour mb) Host.Wake(mb);
-            return (T)map[original];
+            return copy;
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             var copy = Instantiate(original);
-            var transform = (copy as Component)?.transform ?? (copy as GameObject).transform;
-            transform.position = position;
-            transform.rotation = rotation;
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             return copy;
         }
 
