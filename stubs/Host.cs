@@ -102,8 +102,8 @@ namespace UnityEngine
                 }
         }
 
-        /// <summary>One fixed step: Awake and Start where due, for what they create too, FixedUpdate, physics, Update, due
-        /// Invoke calls, then the deferred destroys and a scene load.</summary>
+        /// <summary>One fixed step: Awake and Start where due (for what they create too), FixedUpdate,
+        /// physics, Update, due Invoke calls, then the deferred destroys and a scene load.</summary>
         public static void Step()
         {
             Time.steps++;
