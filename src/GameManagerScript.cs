@@ -210,7 +210,7 @@ public class GameManagerScript : MonoBehaviour
                 tempPosition.x = (float)(tempPosition.x +5);
             }
             tempPosition.x = revivePlace.x;
-            tempPosition.y = 6;
+            tempPosition.y = 8;
             while(tempPosition.x > -50)
             {
                 if(!(Physics.CheckSphere(tempPosition,7,-5,QueryTriggerInteraction.Ignore))) 
