@@ -76,8 +76,7 @@ public class CharacterLoader : MonoBehaviour {
     charName.text = avatardetails[position].name;
     if (avatardetails[position].unlocked == 0) {
       charGameCost.GetComponentInChildren<Text>().text = avatardetails[position].inGameCost.ToString();
-      var str = avatardetails[position].currencyCost.ToString();
-      charCurrencyCost.GetComponentInChildren<Text>().text = "pay $" + str;
+      charCurrencyCost.GetComponentInChildren<Text>().text = "pay $" + avatardetails[position].currencyCost.ToString();
       playButton.gameObject.SetActive(false);
       charGameCost.gameObject.SetActive(true);
       // A zero real-money cost hides nothing already shown, it only skips showing the pay button.

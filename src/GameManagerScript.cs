@@ -86,7 +86,7 @@ public class GameManagerScript : MonoBehaviour
     public void SpawnPlayer(Vector3 spawnAt,bool revive){
         gameManager.SendMessage("GameStarted");
         print("Spawning player at : " + spawnAt);
-        target = Instantiate(objectToPlace, spawnAt, Quaternion.identity) as GameObject;
+        target = Instantiate(objectToPlace, spawnAt, Quaternion.identity);
         // The camera follows whichever player instance was spawned last, so this must be
         // reassigned on every spawn.
         cam.GetComponent<CameraController>().player = target;
@@ -207,7 +207,7 @@ public class GameManagerScript : MonoBehaviour
 
                 }
                 print(tempPosition + "<50");
-                tempPosition.x = (float)(tempPosition.x +5);
+                tempPosition.x = tempPosition.x +5;
             }
             tempPosition.x = revivePlace.x;
             tempPosition.y = 8;
@@ -223,7 +223,7 @@ public class GameManagerScript : MonoBehaviour
 
                 }
                 print(tempPosition + ">-50");
-                tempPosition.x = (float)(tempPosition.x -5);
+                tempPosition.x = tempPosition.x -5;
             }
 
         }

@@ -32,7 +32,6 @@ public class MovementForce : MonoBehaviour
     public int currentScore;
     public float scoreMultiplier = 0.5f ;
     private string scoreMultiplierString;
-    private float temp;
 
     private Rigidbody SkiiLeftRigidbody;
     private Rigidbody SkiiRightRigidbody;
@@ -238,20 +237,17 @@ public class MovementForce : MonoBehaviour
         {
             // The result is cast to int, so fractions are truncated. At the 0.5 multiplier a low
             // tree adds nothing, because score + 0.5 truncates back to score.
-            temp = score + 1*scoreMultiplier ;
-            score = (int)temp;
+            score = (int)(score + 1*scoreMultiplier);
 
         }
         if(other.tag == "TreeHighPoint")
         {
-            temp = score + 2*scoreMultiplier;
-            score = (int) temp;
+            score = (int)(score + 2*scoreMultiplier);
 
         }
         if(other.tag == "SpawnNextGround")
         {
-            temp = score + 5*scoreMultiplier;
-            score = (int) temp;                                   
+            score = (int)(score + 5*scoreMultiplier);
         }
 
     }
