@@ -194,7 +194,7 @@ public class GameManagerScript : MonoBehaviour
             tempPosition.y = 8;
             while(tempPosition.x < 50)
             {
-                if(!(Physics.CheckSphere(tempPosition,7,-5,QueryTriggerInteraction.Ignore))) 
+                if(!(Physics.CheckSphere(tempPosition,7,Physics.DefaultRaycastLayers,QueryTriggerInteraction.Ignore))) 
                 {
                     print("Spawn position acquired on left" + tempPosition);
                     // The spawn height is brought back down to 1, the height MovementForce keeps
@@ -213,7 +213,7 @@ public class GameManagerScript : MonoBehaviour
             tempPosition.y = 8;
             while(tempPosition.x > -50)
             {
-                if(!(Physics.CheckSphere(tempPosition,7,-5,QueryTriggerInteraction.Ignore))) 
+                if(!(Physics.CheckSphere(tempPosition,7,Physics.DefaultRaycastLayers,QueryTriggerInteraction.Ignore))) 
                 {
                     print("Spawn position acquired on right" + tempPosition);
                     tempPosition.y = 1;

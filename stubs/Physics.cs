@@ -33,6 +33,9 @@ namespace UnityEngine
 
     public static class Physics
     {
+        /// <summary>Every layer but Ignore Raycast (layer 2).</summary>
+        public const int DefaultRaycastLayers = ~(1 << 2);
+
         /// <summary>True when an active collider of the scene overlaps the sphere; triggers only with Collide.</summary>
         public static bool CheckSphere(Vector3 position, float radius, int layerMask, QueryTriggerInteraction queryTriggerInteraction) =>
             Host.Find<Collider>().Any(c => (!c.isTrigger || queryTriggerInteraction == QueryTriggerInteraction.Collide)
